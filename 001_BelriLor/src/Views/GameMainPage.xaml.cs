@@ -1,0 +1,107 @@
+using BelriLor.Models;
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace BelriLor.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class GameMainPage : ContentPage
+    {
+        private ViewModels.GameMainViewModel viewModel;
+        public GameMainPage()
+        {
+            InitializeComponent();
+
+            viewModel = new ViewModels.GameMainViewModel();
+            BindingContext = viewModel;
+            // Called without await from the constructor, so the page shows before seeding
+            // finishes.
+            getgamedata();
+        }
+
+        public Gamemodel savegamejson()
+        {
+            string fileread = "maniabox.json";
+            Gamemodel json = new Gamemodel();
+            var assembly = typeof(GameMainPage).GetTypeInfo().Assembly;
+            // Embedded resource names are the assembly name, a dot, then the file name, so the
+            // data file must be marked as an embedded resource at the project root.
+            string newassembly = assembly.GetName().Name + "." + fileread;
+            using (var reader = new StreamReader(assembly.GetManifestResourceStream(newassembly)))
+            {
+                json = Newtonsoft.Json.JsonConvert.DeserializeObject<Gamemodel>(reader.ReadToEnd());
+                
+            }
+            return json;
+        }
+
+        private async void getgamedata()
+        {
+            IsBusy = true;
+            try
+            {
+                Gamemodel json;
+                var games = new GameitemDatabase();
+                // Only the "sports" category is probed to decide whether seeding already ran; if
+                // that category is empty but others are filled, every category is inserted again.
+                // .Result blocks the calling thread until the query finishes.
+                if (games.GetItemsAsync("sports").Result.Count <= 0)
+                {
+
+                   json = savegamejson();
+                    foreach (var item in json.truck)
+                    {
+                        // The returned task is not awaited, so the saves may still be running
+                        // after the loop ends and after IsBusy drops to false, and their failures
+                        // never reach the catch.
+                        games.SaveItemAsync(item);
+                    }
+
+                    foreach (var item in json.racing)
+                    {
+                        games.SaveItemAsync(item);
+                    }
+
+                    foreach (var item in json.puzzle)
+                    {
+                        games.SaveItemAsync(item);
+                    }
+
+                    foreach (var item in json.sports)
+                    {
+                        games.SaveItemAsync(item);
+                    }
+
+                    foreach (var item in json.arcade)
+                    {
+                        games.SaveItemAsync(item);
+                    }
+
+                    foreach (var item in json.quiz)
+                    {
+                        games.SaveItemAsync(item);
+                    }
+
+                    foreach (var item in json.cards)
+                    {
+                        games.SaveItemAsync(item);
+                    }
+                }
+
+            }
+            catch (Exception ex)
+            {
+
+            }
+            finally
+            {
+                IsBusy = false;
+            }
+        }
+
+    }
+}
