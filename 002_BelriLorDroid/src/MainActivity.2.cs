@@ -10,6 +10,8 @@ using Android.Widget;
 using Xamarin.Forms.Platform.Android;
 using BelriLor.Views;
 
+[assembly: Xamarin.Forms.Dependency(typeof(BelriLor.Droid.LORBEVEXGameServices))]
+
 namespace BelriLor.Droid
 {
     public class LORBEVEXGameServices : NMGIGameService {

@@ -19,7 +19,6 @@ using Android.Net;
 using BelriLor.Droid;
 using Newtonsoft.Json;
 using Xamarin.Essentials;
-using BelriLor.Droid.Helper;
 using Android.Graphics;
 using Google.Ads.Identifier;
 

@@ -12,6 +12,72 @@ namespace BelriLor.Droid {
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Xamarin.Android.Build.Tasks", "1.0.0.0")]
     public partial class Resource {
         
+        public partial class Id {
+            
+            public const int banner = 2131296256;
+            
+            public const int bannerTop = 2131296257;
+            
+            public const int bannerview = 2131296258;
+            
+            public const int btnnschema = 2131296259;
+            
+            public const int frame_others = 2131296260;
+            
+            public const int LORBEVEXToolbar = 2131296261;
+            
+            public const int mainframeview = 2131296262;
+            
+            public const int NMGtext_toolbar = 2131296263;
+            
+            public const int noBtn = 2131296264;
+            
+            public const int vplUnityWeb = 2131296265;
+            
+            public const int webView = 2131296266;
+            
+            static Id() {
+                global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+            }
+            
+            private Id() {
+            }
+        }
+        
+        public partial class Layout {
+            
+            public const int activity_schema = 2131492864;
+            
+            public const int nativelay = 2131492865;
+            
+            public const int ObbeBexWebLayoutid = 2131492866;
+            
+            public const int other = 2131492867;
+            
+            public const int web_view = 2131492868;
+            
+            static Layout() {
+                global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+            }
+            
+            private Layout() {
+            }
+        }
+        
+        public partial class Mipmap {
+            
+            public const int appicon = 2131558400;
+            
+            public const int ic_launcher = 2131558401;
+            
+            static Mipmap() {
+                global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+            }
+            
+            private Mipmap() {
+            }
+        }
+        
         public partial class Styleable {
             
             private Styleable() {
