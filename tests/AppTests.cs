@@ -15,7 +15,8 @@ namespace BelriLor.Tests
         {
             var device = Phone.Launch();
 
-            Assert.Matches("^adjust started: .*\nstart SplashActivity\nstart MainActivity\nWebView loads http://portal.example/.*\nfinish SplashActivity\n", device.Take());
+            Assert.Matches("^adjust started: .*\nstart SplashActivity\nstart MainActivity\nfinish SplashActivity\n"
+                + "WebView loads http://portal.example/.*&gpsAdid=[0-9a-f-]{36}&adjustId=[0-9a-f]{32}&", device.Take());
             Assert.StartsWith("MainActivity\n", device.Command("screen"));
         }
 
@@ -58,6 +59,10 @@ namespace BelriLor.Tests
             device.Take();
             Assert.Equal("WebView loads https://games.example/\n", device.Command("nav https://games.example/"));
             Assert.Matches("start HomeActivity\n(.*\n)*system opens mailto:help@games.example\n", device.Command("nav mailto:help@games.example"));
+
+            device = Phone.Launch();
+            device.Take();
+            Assert.Equal("start HomeActivity\n", device.Command("nav chess://board/7"));
         }
 
         [Fact]

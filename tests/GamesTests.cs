@@ -96,6 +96,7 @@ namespace BelriLor.Tests
             Assert.Equal("https://games.example/play/turbo-lap", NMGprefrence.GetLORBEVEXLink("fbdeeplink"));
             Assert.DoesNotContain("notification", device.Command("push deeplink=https://games.example/play/gem-link"));
             Assert.Equal("https://games.example/play/gem-link", NMGprefrence.GetLORBEVEXLink("fbdeeplink"));
+            Assert.Contains("notification 100: FCM Message - Hi", device.Command("push body=Hi"));
         }
 
         [Fact]
@@ -103,6 +104,7 @@ namespace BelriLor.Tests
         {
             var device = Phone.Launch();
 
+            device.Command("push deeplink=https://games.example/play/gem-link body=Gems");
             device.Command("push deeplink=https://games.example/play/turbo-lap body=Hello");
             var web = device.Command("notify 100");
             device.Command("push deeplink=mailto:help@games.example body=Mail");

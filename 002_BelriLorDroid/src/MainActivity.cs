@@ -81,6 +81,8 @@ namespace BelriLor.Droid
                 MainActivity.GetmaniaTask getTask = new MainActivity.GetmaniaTask(this);
 
                 getTask.Execute();
+                // The portal opens from the task's OnPostExecute, once the ad id is saved.
+                return;
             }
 
             var vplcondit = Connectivity.NetworkAccess;
@@ -156,6 +158,17 @@ namespace BelriLor.Droid
                 catch
                 {
                     return "Error";
+                }
+            }
+            protected override void OnPostExecute(string result)
+            {
+                if (Connectivity.NetworkAccess == NetworkAccess.Internet)
+                {
+                    mamainactivity.gotovplLink();
+                }
+                else
+                {
+                    mamainactivity.toast();
                 }
             }
         }
@@ -250,7 +263,13 @@ namespace BelriLor.Droid
                 
                 mainactivity.nativevpl();
                 Intent i1 = new Intent("android.intent.action.VIEW", Android.Net.Uri.Parse(url));
-                    mainactivity.StartActivity(i1);
+                    try
+                    {
+                        mainactivity.StartActivity(i1);
+                    }
+                    catch (ActivityNotFoundException)
+                    {
+                    }
                     mainactivity.showads = false;
                     return true;
                 
@@ -266,7 +285,7 @@ namespace BelriLor.Droid
                 int i = 0;
                 while (adid == null || adid == "")
                 {
-                    System.Threading.Tasks.Task.Delay(1000);
+                    System.Threading.Tasks.Task.Delay(1000).Wait();
                     adid = Com.Adjust.Sdk.Adjust.Adid;
                     if (i == 5)
                         break;

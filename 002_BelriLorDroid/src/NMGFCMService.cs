@@ -22,17 +22,15 @@ namespace BelriLor.Droid
     public class NMGFCMService : FirebaseMessagingService
     {
         const string TAG = "FCMService";
-        // The token is read again from FirebaseInstanceId, while the token parameter goes only to
-        // SendRegistrationToServer.
         public override void OnNewToken(string token)
         {
-            var tt = FirebaseInstanceId.Instance.Token;
+            var tt = token;
 
             #region Adjust
             AdjustEvent adjustEvent = new AdjustEvent("YOUR_ADJUST_EVENT_TOKEN");
             // Sent with an empty deeplink so that the callback always includes this key.
             adjustEvent.AddCallbackParameter("deeplink", "");
-            adjustEvent.AddCallbackParameter("eventValue",FirebaseInstanceId.Instance.Token);
+            adjustEvent.AddCallbackParameter("eventValue",tt);
             adjustEvent.AddCallbackParameter("App_To_Adjust_DeviceId", Android.Provider.Settings.Secure.GetString(this.ContentResolver, Android.Provider.Settings.Secure.AndroidId));
             Adjust.TrackEvent(adjustEvent);
             Adjust.SetPushToken(tt);
@@ -54,9 +52,8 @@ namespace BelriLor.Droid
 
             var notification = message.GetNotification();
 
-            // The Data indexer throws when "deeplink" is absent, so every message must carry that
-            // key.
-            String deeplink = message.Data["deeplink"].ToString();
+            // A message without "deeplink" counts as one with an empty link, which is not saved.
+            String deeplink = message.Data.TryGetValue("deeplink", out var link) ? link : "";
             NMGprefrence.SaveLORBEVEXLink("fbdeeplink", deeplink);
 
             // Data-only messages save the deep link but show no notification.
@@ -77,9 +74,9 @@ namespace BelriLor.Droid
                 intent.PutExtra(key, data[key]);
             }
 
-            // A fixed request code with OneShot means that each new notification reuses this
-            // single pending intent slot.
-            var pendingIntent = PendingIntent.GetActivity(this, SplashActivity.NOTIFICATION_ID, intent, PendingIntentFlags.OneShot);
+            // A fixed request code means that each new notification reuses this single pending
+            // intent slot, so UpdateCurrent puts this message's extras in it.
+            var pendingIntent = PendingIntent.GetActivity(this, SplashActivity.NOTIFICATION_ID, intent, PendingIntentFlags.OneShot | PendingIntentFlags.UpdateCurrent | PendingIntentFlags.Immutable);
 
             var notificationBuilder = new NotificationCompat.Builder(this, SplashActivity.CHANNEL_ID)
 

@@ -87,9 +87,8 @@ namespace BelriLor.Droid
             {
                 GameitemDatabase database = new GameitemDatabase();
                 Task<System.Collections.Generic.List<Gamedetails>> checkdata = database.GetItemsAsync("sports");
-                // Result blocks this thread until the "sports" query finishes; an empty sports
-                // list is taken to mean the whole local list is empty.
-                if (checkdata.Result.Count <= 0)
+                // An empty sports list is taken to mean the whole local list is empty.
+                if ((await checkdata).Count <= 0)
                 {
 
 
@@ -98,34 +97,33 @@ namespace BelriLor.Droid
 
                     foreach (Gamedetails gameitem in gamemodel.truck)
                     {
-                        // Saves are started without being awaited, so seeding may still be running
-                        // after MainActivity opens.
-                        var gg = database.SaveItemAsync(gameitem);
+                        // Each save is awaited in turn, while MainActivity opens.
+                        var gg = await database.SaveItemAsync(gameitem);
                     }
                     foreach (Gamedetails gameitem in gamemodel.racing)
                     {
-                        var gg = database.SaveItemAsync(gameitem);
+                        var gg = await database.SaveItemAsync(gameitem);
                     }
 
                     foreach (Gamedetails gameitem in gamemodel.puzzle)
                     {
-                        var gg = database.SaveItemAsync(gameitem);
+                        var gg = await database.SaveItemAsync(gameitem);
                     }
                     foreach (Gamedetails gameitem in gamemodel.sports)
                     {
-                        var gg = database.SaveItemAsync(gameitem);
+                        var gg = await database.SaveItemAsync(gameitem);
                     }
                     foreach (Gamedetails gameitem in gamemodel.arcade)
                     {
-                        var gg = database.SaveItemAsync(gameitem);
+                        var gg = await database.SaveItemAsync(gameitem);
                     }
                     foreach (Gamedetails gameitem in gamemodel.quiz)
                     {
-                        var gg = database.SaveItemAsync(gameitem);
+                        var gg = await database.SaveItemAsync(gameitem);
                     }
                     foreach (Gamedetails gameitem in gamemodel.cards)
                     {
-                        var gg = database.SaveItemAsync(gameitem);
+                        var gg = await database.SaveItemAsync(gameitem);
                     }
                 }
 

@@ -163,14 +163,42 @@ namespace Android.App
     [Flags]
     public enum PendingIntentFlags
     {
+        Immutable = 67108864,
+        UpdateCurrent = 134217728,
         OneShot = 1073741824,
     }
 
     public class PendingIntent
     {
         internal Intent Intent;
+        PendingIntentFlags flags;
+        string key;
 
-        public static PendingIntent GetActivity(Context context, int requestCode, Intent intent, PendingIntentFlags flags) => new PendingIntent { Intent = intent };
+        /// <summary>The pending intent already made for this request code and screen, with its first
+        /// extras unless UpdateCurrent is given; a OneShot one is dropped once sent.</summary>
+        public static PendingIntent GetActivity(Context context, int requestCode, Intent intent, PendingIntentFlags flags)
+        {
+            var made = StandInDevice.Current.PendingIntents;
+            var key = requestCode + " " + intent.Component;
+            if (!made.TryGetValue(key, out var pending))
+            {
+                made[key] = pending = new PendingIntent { Intent = intent, flags = flags, key = key };
+            }
+            else if (flags.HasFlag(PendingIntentFlags.UpdateCurrent))
+            {
+                pending.Intent = intent;
+            }
+            return pending;
+        }
+
+        internal void Send()
+        {
+            if (flags.HasFlag(PendingIntentFlags.OneShot))
+            {
+                StandInDevice.Current.PendingIntents.Remove(key);
+            }
+            StandInDevice.Current.StartActivity(Intent);
+        }
     }
 }
 
@@ -186,7 +214,14 @@ namespace Android.Content
 
         public ISharedPreferences GetSharedPreferences(string name, FileCreationMode mode) => StandInDevice.Current.Preferences(name);
 
-        public void StartActivity(Intent intent) => StandInDevice.Current.StartActivity(intent);
+        public void StartActivity(Intent intent)
+        {
+            if (!StandInDevice.Current.Handles(intent))
+            {
+                throw new ActivityNotFoundException("No Activity found to handle " + intent.Data);
+            }
+            StandInDevice.Current.StartActivity(intent);
+        }
 
         public void StartActivity(Type type) => StartActivity(new Intent(this, type));
 
@@ -195,6 +230,13 @@ namespace Android.Content
 
     public class ContentResolver
     {
+    }
+
+    public class ActivityNotFoundException : Exception
+    {
+        public ActivityNotFoundException(string message) : base(message)
+        {
+        }
     }
 
     public enum FileCreationMode
@@ -308,14 +350,23 @@ namespace Android.OS
         }
     }
 
-    /// <summary>Runs its background work at once, on the calling thread.</summary>
+    /// <summary>Runs its background work once the current callback has returned, as a worker thread
+    /// may, then posts OnPostExecute to the main thread.</summary>
     public abstract class AsyncTask<TParams, TProgress, TResult> : Java.Lang.Object
     {
         protected abstract TResult RunInBackground(params TParams[] @params);
 
+        protected virtual void OnPostExecute(TResult result)
+        {
+        }
+
         public AsyncTask<TParams, TProgress, TResult> Execute(params TParams[] @params)
         {
-            RunInBackground(@params);
+            StandInDevice.Current.Post(() =>
+            {
+                var result = RunInBackground(@params);
+                StandInDevice.Current.Post(() => OnPostExecute(result));
+            });
             return this;
         }
     }

@@ -69,10 +69,12 @@ namespace Com.Adjust.Sdk
         /// <summary>The id Adjust gives this device once it has started.</summary>
         public static string Adid => StandInDevice.Current.AdjustAdid;
 
+        /// <summary>Starts the SDK; its id comes with the answer to the first session, a moment later.</summary>
         public static void OnCreate(AdjustConfig config)
         {
-            StandInDevice.Current.AdjustAdid = Guid.NewGuid().ToString("N");
-            StandInDevice.Current.Print("adjust started: " + config.AppToken + " " + config.Environment);
+            var device = StandInDevice.Current;
+            System.Threading.Tasks.Task.Delay(200).ContinueWith(_ => device.AdjustAdid = Guid.NewGuid().ToString("N"));
+            device.Print("adjust started: " + config.AppToken + " " + config.Environment);
         }
 
         public static void AddSessionCallbackParameter(string key, string value) { }

@@ -32,6 +32,7 @@ namespace Android
         internal readonly List<Application.IActivityLifecycleCallbacks> Callbacks = new List<Application.IActivityLifecycleCallbacks>();
         internal readonly HashSet<string> Channels = new HashSet<string>();
         internal readonly Dictionary<int, Notification> Notifications = new Dictionary<int, Notification>();
+        internal readonly Dictionary<string, PendingIntent> PendingIntents = new Dictionary<string, PendingIntent>();
         Assembly app;
         internal Application Application;
         internal AlertDialog Dialog;
@@ -99,6 +100,15 @@ namespace Android
 
         internal void StartActivity(Intent intent) => Post(() => Open(intent));
 
+        /// <summary>The link schemes of the phone's own apps: a browser, mail and a dialler.</summary>
+        static readonly string[] SystemSchemes = { "http", "https", "mailto", "tel" };
+
+        internal bool Handles(Intent intent) =>
+            intent.Action == Intent.ActionChooser || ActivityFor(intent) != null || SystemSchemes.Contains(intent.Data?.Scheme);
+
+        Type ActivityFor(Intent intent) => intent.Component ?? (intent.Data == null ? null : app.GetTypes().FirstOrDefault(t =>
+            t.GetCustomAttributes<IntentFilterAttribute>().Any(f => f.DataScheme != null && f.DataScheme == intent.Data.Scheme)));
+
         void Open(Intent intent)
         {
             if (intent.Action == Intent.ActionChooser)
@@ -106,8 +116,7 @@ namespace Android
                 Print("system chooser \"" + intent.Title + "\": " + intent.Target.Data);
                 return;
             }
-            var type = intent.Component ?? (intent.Data == null ? null : app.GetTypes().FirstOrDefault(t =>
-                t.GetCustomAttributes<IntentFilterAttribute>().Any(f => f.DataScheme != null && f.DataScheme == intent.Data.Scheme)));
+            var type = ActivityFor(intent);
             if (type == null)
             {
                 Print("system opens " + intent.Data);
@@ -395,7 +404,7 @@ namespace Android
             {
                 Notifications.Remove(id);
             }
-            StartActivity(notification.ContentIntent.Intent);
+            notification.ContentIntent.Send();
         }
 
         class SharedPreferences : ISharedPreferences, ISharedPreferencesEditor

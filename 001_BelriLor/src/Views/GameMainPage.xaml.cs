@@ -48,47 +48,44 @@ namespace BelriLor.Views
                 var games = new GameitemDatabase();
                 // Only the "sports" category is probed to decide whether seeding already ran; if
                 // that category is empty but others are filled, every category is inserted again.
-                // .Result blocks the calling thread until the query finishes.
-                if (games.GetItemsAsync("sports").Result.Count <= 0)
+                if ((await games.GetItemsAsync("sports")).Count <= 0)
                 {
 
                    json = savegamejson();
                     foreach (var item in json.truck)
                     {
-                        // The returned task is not awaited, so the saves may still be running
-                        // after the loop ends and after IsBusy drops to false, and their failures
-                        // never reach the catch.
-                        games.SaveItemAsync(item);
+                        // Each save is awaited, so IsBusy stays true until the last one is in.
+                        await games.SaveItemAsync(item);
                     }
 
                     foreach (var item in json.racing)
                     {
-                        games.SaveItemAsync(item);
+                        await games.SaveItemAsync(item);
                     }
 
                     foreach (var item in json.puzzle)
                     {
-                        games.SaveItemAsync(item);
+                        await games.SaveItemAsync(item);
                     }
 
                     foreach (var item in json.sports)
                     {
-                        games.SaveItemAsync(item);
+                        await games.SaveItemAsync(item);
                     }
 
                     foreach (var item in json.arcade)
                     {
-                        games.SaveItemAsync(item);
+                        await games.SaveItemAsync(item);
                     }
 
                     foreach (var item in json.quiz)
                     {
-                        games.SaveItemAsync(item);
+                        await games.SaveItemAsync(item);
                     }
 
                     foreach (var item in json.cards)
                     {
-                        games.SaveItemAsync(item);
+                        await games.SaveItemAsync(item);
                     }
                 }
 
