@@ -1,0 +1,36 @@
+[assembly: Xamarin.Forms.Dependency(typeof(BelriLor.Droid.LORBEVEXGameServices))]
+
+namespace BelriLor.Droid
+{
+    public class LORBEVEXGameServices : NMGIGameService {
+        private MainActivity main = MainActivity.instance;
+
+        public LORBEVEXGameServices() { }
+
+
+        public void Gamemainpage()
+        {
+            main.gamemain();
+        }
+        public void Gamelistpage(string des)
+        {
+            main.gamelist(des);
+
+        }
+        public void Gamepage(string url)
+        {
+            main.View(url);
+        }
+        public void Toastmsg()
+        {
+            main.toast();
+        }
+        public void connectionpage()
+        {
+        }
+        public void Showtost(string message)
+        {
+            main.Showtost(message);
+        }
+    }
+}
