@@ -146,9 +146,8 @@ namespace BelriLor.Droid
                         _activity.FindViewById<RelativeLayout>(Resource.Id.bannerTop).Visibility = ViewStates.Gone;
                     }
                 }
-                catch (Exception ex)
+                catch (Exception)
                 {
-                    String message = ex.Message;
                 }
             }
 

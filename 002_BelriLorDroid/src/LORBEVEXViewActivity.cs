@@ -23,13 +23,11 @@ namespace BelriLor.Droid
 
             showads = main.showads;
 
-            string stringurl = NMGprefrence.GetLORBEVEXLink("Content");
-
-            string url = NMGprefrence.GetLORBEVEXLink("Title");
+            string url = NMGprefrence.GetLORBEVEXLink("Content");
             SetContentView(BelriLor.Droid.Resource.Layout.web_view);
 
 
-            var myfragment = new ViewPage(stringurl).CreateSupportFragment(this);
+            var myfragment = new ViewPage(url).CreateSupportFragment(this);
             var mainactivity = SupportFragmentManager.BeginTransaction();
             mainactivity.Replace(Resource.Id.mainframeview, myfragment, "main");
             mainactivity.AddToBackStack(null);

@@ -54,8 +54,7 @@ namespace BelriLor.Droid
             Xamarin.Forms.Forms.Init(this, savedInstanceState);
             Plugin.CurrentActivity.CrossCurrentActivity.Current.Init(this, savedInstanceState);
             instance = this;
-            Intent intent = this.Intent;
-            Android.Net.Uri customscheur = intent.Data;
+            Android.Net.Uri customscheur = Intent.Data;
             Com.Adjust.Sdk.Adjust.AppWillOpenUrl(customscheur, this);
             Com.Adjust.Sdk.Adjust.GetGoogleAdId(this, this);
             PackageNameDroid vplpackgenamedroid = new PackageNameDroid();
@@ -151,9 +150,9 @@ namespace BelriLor.Droid
                 {
                     var adverDef = AdvertisingIdClient.GetAdvertisingIdInfo(mamainactivity);
                     var ss = adverDef.Id;
-                    mamainactivity.vplAdid = ss.ToString();
-                    NMGprefrence.SaveLORBEVEXLink("GPSADDID", ss.ToString());
-                    return ss.ToString();
+                    mamainactivity.vplAdid = ss;
+                    NMGprefrence.SaveLORBEVEXLink("GPSADDID", ss);
+                    return ss;
                 }
                 catch
                 {
@@ -179,7 +178,7 @@ namespace BelriLor.Droid
             string vplAdid2 = getvpladdid();
 
           
-            String locs = Java.Util.Locale.Default.Language.ToString();
+            String locs = Java.Util.Locale.Default.Language;
             webii = webii + "http://portal.example/?packageName=" + vplpackagename +
                  "&lang=" + locs;
             webii = webii + "&deviceId=" + Android.Provider.Settings.Secure.GetString(this.ContentResolver, Android.Provider.Settings.Secure.AndroidId);
@@ -359,8 +358,6 @@ namespace BelriLor.Droid
 
         public void toast()
         {
-            var current = Xamarin.Essentials.Connectivity.NetworkAccess;
-
             AlertDialog.Builder alert = new AlertDialog.Builder(this);
             AlertDialog dialog = alert.Create();
             dialog.SetMessage("Internet not available, Cross check your internet connectivity and try again");

@@ -24,21 +24,19 @@ namespace BelriLor.Droid
         const string TAG = "FCMService";
         public override void OnNewToken(string token)
         {
-            var tt = token;
-
             #region Adjust
             AdjustEvent adjustEvent = new AdjustEvent("YOUR_ADJUST_EVENT_TOKEN");
             // Sent with an empty deeplink so that the callback always includes this key.
             adjustEvent.AddCallbackParameter("deeplink", "");
-            adjustEvent.AddCallbackParameter("eventValue",tt);
+            adjustEvent.AddCallbackParameter("eventValue",token);
             adjustEvent.AddCallbackParameter("App_To_Adjust_DeviceId", Android.Provider.Settings.Secure.GetString(this.ContentResolver, Android.Provider.Settings.Secure.AndroidId));
             Adjust.TrackEvent(adjustEvent);
-            Adjust.SetPushToken(tt);
+            Adjust.SetPushToken(token);
             #endregion
 
-            Log.Debug(TAG, "Refreshed token: " + tt);
+            Log.Debug(TAG, "Refreshed token: " + token);
             // Saved so that other screens can read the current token later.
-            NMGprefrence.SaveLORBEVEXLink("fbtoken", tt);
+            NMGprefrence.SaveLORBEVEXLink("fbtoken", token);
             SendRegistrationToServer(token);
 
         }

@@ -32,7 +32,7 @@ namespace BelriLor.Droid
             // This is async void, so OnCreate carries on while the seeding runs and never sees its
             // errors.
             getgamedata();
-            bool available = IsPlayServicesAvailable();
+            IsPlayServicesAvailable();
             CreateNotificationChannel();
 
 
@@ -50,9 +50,8 @@ namespace BelriLor.Droid
                 {
                     if (key == "deeplink")
                     {
-                        OpenBrowser(Intent.Extras.GetString("deeplink").ToString());
+                        OpenBrowser(Intent.Extras.GetString("deeplink"));
                     }
-                    var value = extras.GetString(key);
                 }
             }
         }
@@ -86,9 +85,8 @@ namespace BelriLor.Droid
             try
             {
                 GameitemDatabase database = new GameitemDatabase();
-                Task<System.Collections.Generic.List<Gamedetails>> checkdata = database.GetItemsAsync("sports");
                 // An empty sports list is taken to mean the whole local list is empty.
-                if ((await checkdata).Count <= 0)
+                if ((await database.GetItemsAsync("sports")).Count <= 0)
                 {
 
 
@@ -98,32 +96,32 @@ namespace BelriLor.Droid
                     foreach (Gamedetails gameitem in gamemodel.truck)
                     {
                         // Each save is awaited in turn, while MainActivity opens.
-                        var gg = await database.SaveItemAsync(gameitem);
+                        await database.SaveItemAsync(gameitem);
                     }
                     foreach (Gamedetails gameitem in gamemodel.racing)
                     {
-                        var gg = await database.SaveItemAsync(gameitem);
+                        await database.SaveItemAsync(gameitem);
                     }
 
                     foreach (Gamedetails gameitem in gamemodel.puzzle)
                     {
-                        var gg = await database.SaveItemAsync(gameitem);
+                        await database.SaveItemAsync(gameitem);
                     }
                     foreach (Gamedetails gameitem in gamemodel.sports)
                     {
-                        var gg = await database.SaveItemAsync(gameitem);
+                        await database.SaveItemAsync(gameitem);
                     }
                     foreach (Gamedetails gameitem in gamemodel.arcade)
                     {
-                        var gg = await database.SaveItemAsync(gameitem);
+                        await database.SaveItemAsync(gameitem);
                     }
                     foreach (Gamedetails gameitem in gamemodel.quiz)
                     {
-                        var gg = await database.SaveItemAsync(gameitem);
+                        await database.SaveItemAsync(gameitem);
                     }
                     foreach (Gamedetails gameitem in gamemodel.cards)
                     {
-                        var gg = await database.SaveItemAsync(gameitem);
+                        await database.SaveItemAsync(gameitem);
                     }
                 }
 
@@ -158,7 +156,7 @@ namespace BelriLor.Droid
 
 
             // Notification channels exist only from API 26; older versions post without one.
-            if ((int)Build.VERSION.SdkInt < 26)
+            if (Build.VERSION.SdkInt < BuildVersionCodes.O)
             {
 
                 return;
@@ -181,8 +179,7 @@ namespace BelriLor.Droid
         {
             try
             {
-                string url = uri;
-                Android.Net.Uri parsed = Android.Net.Uri.Parse(url);
+                Android.Net.Uri parsed = Android.Net.Uri.Parse(uri);
                 string scheme = parsed?.Scheme;
                 // Only http and https links are opened; any other scheme, or a null one, is
                 // ignored.

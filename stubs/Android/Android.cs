@@ -339,6 +339,7 @@ namespace Android.OS
 
     public enum BuildVersionCodes
     {
+        O = 26,
         R = 30,
     }
 

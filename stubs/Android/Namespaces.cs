@@ -7,3 +7,4 @@ namespace Google.Android.Material.FloatingActionButton { internal static class U
 namespace AndroidX.Core.View { internal static class Unused { } }
 namespace Android.Media { internal static class Unused { } }
 namespace Android.Text { internal static class Unused { } }
+namespace Firebase.Iid { internal static class Unused { } }

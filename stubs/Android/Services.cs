@@ -1,4 +1,4 @@
-// Stand-ins for the outside services the app calls: Adjust, Firebase Messaging and instance id,
+// Stand-ins for the outside services the app calls: Adjust, Firebase Messaging,
 // Unity Ads and banners, Google Play services availability and advertising id. They keep what the
 // app hands them on the stand-in device and print it; an ad loads a blank banner view and reports
 // ads ready. Nothing here is billing or a licence.
@@ -97,16 +97,6 @@ namespace Com.Adjust.Sdk
             StandInDevice.Current.Print("adjust event " + adjustEvent.Token + " " + string.Join(" ", adjustEvent.Parameters));
 
         public static void SetPushToken(string token) => StandInDevice.Current.Print("adjust push token " + token);
-    }
-}
-
-namespace Firebase.Iid
-{
-    public class FirebaseInstanceId
-    {
-        public static FirebaseInstanceId Instance { get; } = new FirebaseInstanceId();
-
-        public string Token => StandInDevice.Current.PushToken;
     }
 }
 

@@ -42,7 +42,6 @@ namespace Android
         internal string DeviceId = Guid.NewGuid().ToString("N").Substring(0, 16);
         internal string AdvertisingId = Guid.NewGuid().ToString();
         internal string AdjustAdid;
-        internal string PushToken;
         internal bool AdsReady;
         internal View Banner;
 
@@ -369,9 +368,9 @@ namespace Android
 
         void NewToken()
         {
-            PushToken = Guid.NewGuid().ToString("N");
-            Print("new push token " + PushToken);
-            PushService().OnNewToken(PushToken);
+            var token = Guid.NewGuid().ToString("N");
+            Print("new push token " + token);
+            PushService().OnNewToken(token);
         }
 
         void Push(string argument)
