@@ -75,7 +75,7 @@ namespace BelriLor.Tests
             Assert.Contains("btnnschema Button \"\" gone", shown);
             Assert.Contains("bannerTop RelativeLayout\n      - View\n", shown);
             Assert.Contains("start LORBEVEXGameMainActivity", device.Command("tap noBtn"));
-            Assert.Equal("Games", NMGprefrence.GetLORBEVEXLink("menu"));
+            Assert.Equal("Games", NMGPreference.GetLORBEVEXValue("menu"));
             device.Command("back");
             Assert.EndsWith("finish HomeActivity\napp closed\n", device.Command("back"));
         }
@@ -104,11 +104,11 @@ namespace BelriLor.Tests
         {
             Phone.Launch();
 
-            NMGprefrence.SaveLORBEVEXLink("schema", "belrilor://game");
-            NMGprefrence.SaveLORBEVEXLink("schema", "");
-            Assert.Equal("belrilor://game", NMGprefrence.GetLORBEVEXLink("schema"));
-            NMGprefrence.DeleteLORBEVEXLink("schema");
-            Assert.Equal("", NMGprefrence.GetLORBEVEXLink("schema"));
+            NMGPreference.SaveLORBEVEXValue("schema", "belrilor://game");
+            NMGPreference.SaveLORBEVEXValue("schema", "");
+            Assert.Equal("belrilor://game", NMGPreference.GetLORBEVEXValue("schema"));
+            NMGPreference.DeleteLORBEVEXValue("schema");
+            Assert.Equal("", NMGPreference.GetLORBEVEXValue("schema"));
         }
     }
 }

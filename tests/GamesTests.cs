@@ -36,7 +36,7 @@ namespace BelriLor.Tests
             Assert.Contains("start LORBEVEXGameMainActivity", main);
             Assert.Contains("page GameMainPage\n          CollectionView, 7 items\n            [0] truck.png \"truck\"", main);
             Assert.Contains("start LORBEVEXGameListActivity", list);
-            Assert.Equal("sports", NMGprefrence.GetLORBEVEXLink("GMenu"));
+            Assert.Equal("sports", NMGPreference.GetLORBEVEXValue("GMenu"));
             Assert.Contains("page GameListPage\n          CollectionView, 2 items\n", list);
             Assert.Matches("\\[[01]\\] https://games.example/thumbs/penalty-kick.jpg game_Play.png unfav.png\n", list);
             Assert.Matches("\\[[01]\\] https://games.example/thumbs/slam-dunk.jpg game_Play.png unfav.png\n", list);
@@ -91,11 +91,11 @@ namespace BelriLor.Tests
 
             Assert.Contains("adjust event YOUR_ADJUST_EVENT_TOKEN deeplink= eventValue=" + token + " App_To_Adjust_DeviceId=", shown);
             Assert.Contains("adjust push token " + token, shown);
-            Assert.Equal(token, NMGprefrence.GetLORBEVEXLink("fbtoken"));
+            Assert.Equal(token, NMGPreference.GetLORBEVEXValue("fbtoken"));
             Assert.Contains("notification 100: FCM Message - Hello", device.Command("push deeplink=https://games.example/play/turbo-lap body=Hello"));
-            Assert.Equal("https://games.example/play/turbo-lap", NMGprefrence.GetLORBEVEXLink("fbdeeplink"));
+            Assert.Equal("https://games.example/play/turbo-lap", NMGPreference.GetLORBEVEXValue("fbdeeplink"));
             Assert.DoesNotContain("notification", device.Command("push deeplink=https://games.example/play/gem-link"));
-            Assert.Equal("https://games.example/play/gem-link", NMGprefrence.GetLORBEVEXLink("fbdeeplink"));
+            Assert.Equal("https://games.example/play/gem-link", NMGPreference.GetLORBEVEXValue("fbdeeplink"));
             Assert.Contains("notification 100: FCM Message - Hi", device.Command("push body=Hi"));
         }
 

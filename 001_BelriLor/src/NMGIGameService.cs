@@ -12,10 +12,10 @@ namespace BelriLor
 
         void Gamepage(string url);
 
-        void Toastmsg();
+        void Offlinedialog();
 
         void connectionpage();
 
-        void Showtost(string message);
+        void Showtoast(string message);
     }
 }

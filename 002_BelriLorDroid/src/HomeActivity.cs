@@ -57,7 +57,7 @@ namespace BelriLor.Droid
             // Copied from MainActivity, so a later change there does not reach this screen.
             showads = main.showads;
             this.Window.SetStatusBarColor(Android.Graphics.Color.Rgb(0, 0, 65));
-            nativesvhema();
+            nativeschema();
 
         }
         public override void OnBackPressed()
@@ -164,7 +164,7 @@ namespace BelriLor.Droid
         /// Order matters: the layout must be set before FindViewById, and ads are started only
         /// after the buttons are bound.
         /// </summary>
-        public void nativesvhema()
+        public void nativeschema()
         {
             SetContentView(Resource.Layout.nativelay);
             var nobtn = FindViewById<Button>(Resource.Id.noBtn);
@@ -208,7 +208,7 @@ namespace BelriLor.Droid
         private void Btn_Click(object sender, EventArgs e)
         {
             // Stores which menu to open before the games screen starts.
-            NMGprefrence.SaveLORBEVEXLink("menu", "Games");
+            NMGPreference.SaveLORBEVEXValue("menu", "Games");
 
             StartActivity(typeof(LORBEVEXGameMainActivity));
         }

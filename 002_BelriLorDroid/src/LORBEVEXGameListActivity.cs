@@ -42,7 +42,7 @@ namespace BelriLor.Droid
             showads = main.showads;
             // Read before the page is built, because GameListPage takes the name as a constructor
             // argument.
-            var name = NMGprefrence.GetLORBEVEXLink("GMenu");
+            var name = NMGPreference.GetLORBEVEXValue("GMenu");
             SetContentView(Resource.Layout.other);
 
 

@@ -21,16 +21,16 @@ namespace BelriLor.Droid
         {
             main.View(url);
         }
-        public void Toastmsg()
+        public void Offlinedialog()
         {
-            main.toast();
+            main.offlinedialog();
         }
         public void connectionpage()
         {
         }
-        public void Showtost(string message)
+        public void Showtoast(string message)
         {
-            main.Showtost(message);
+            main.Showtoast(message);
         }
     }
 }

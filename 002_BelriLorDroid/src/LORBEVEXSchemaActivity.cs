@@ -46,10 +46,10 @@ namespace BelriLor.Droid
         public class vplschemaWebClient : WebViewClient
         {
           
-            readonly LORBEVEXSchemaActivity mainactivity;
-            public vplschemaWebClient(LORBEVEXSchemaActivity mainactivity)
+            readonly LORBEVEXSchemaActivity activity;
+            public vplschemaWebClient(LORBEVEXSchemaActivity activity)
             {
-                this.mainactivity = mainactivity;
+                this.activity = activity;
 
             }
             public override void OnPageFinished(WebView view, string url)

@@ -23,15 +23,15 @@ namespace BelriLor.Droid
 
             showads = main.showads;
 
-            string url = NMGprefrence.GetLORBEVEXLink("Content");
+            string url = NMGPreference.GetLORBEVEXValue("Content");
             SetContentView(BelriLor.Droid.Resource.Layout.web_view);
 
 
-            var myfragment = new ViewPage(url).CreateSupportFragment(this);
-            var mainactivity = SupportFragmentManager.BeginTransaction();
-            mainactivity.Replace(Resource.Id.mainframeview, myfragment, "main");
-            mainactivity.AddToBackStack(null);
-            mainactivity.Commit();
+            var fragment = new ViewPage(url).CreateSupportFragment(this);
+            var transaction = SupportFragmentManager.BeginTransaction();
+            transaction.Replace(Resource.Id.mainframeview, fragment, "main");
+            transaction.AddToBackStack(null);
+            transaction.Commit();
 
             if (main.showads)
             {

@@ -54,24 +54,24 @@ namespace BelriLor.Droid
             Xamarin.Forms.Forms.Init(this, savedInstanceState);
             Plugin.CurrentActivity.CrossCurrentActivity.Current.Init(this, savedInstanceState);
             instance = this;
-            Android.Net.Uri customscheur = Intent.Data;
-            Com.Adjust.Sdk.Adjust.AppWillOpenUrl(customscheur, this);
+            Android.Net.Uri deeplink = Intent.Data;
+            Com.Adjust.Sdk.Adjust.AppWillOpenUrl(deeplink, this);
             Com.Adjust.Sdk.Adjust.GetGoogleAdId(this, this);
-            PackageNameDroid vplpackgenamedroid = new PackageNameDroid();
-            vplpackagename = vplpackgenamedroid.PackageName;
+            PackageNameDroid packagenamedroid = new PackageNameDroid();
+            vplpackagename = packagenamedroid.PackageName;
 
             try
             {
-                if(customscheur!=null&& customscheur.ToString() != "")
+                if(deeplink!=null&& deeplink.ToString() != "")
                 {
-                    NMGprefrence.SaveLORBEVEXLink("referringLink", WebUtility.UrlEncode(customscheur.ToString()));
+                    NMGPreference.SaveLORBEVEXValue("referringLink", WebUtility.UrlEncode(deeplink.ToString()));
                 }
             }
             catch (Exception ex)
             {
             }
 
-           vplAdid = NMGprefrence.GetLORBEVEXLink("GPSADDID");
+           vplAdid = NMGPreference.GetLORBEVEXValue("GPSADDID");
 
             if ( vplAdid== ""||vplAdid==null)
             {
@@ -84,16 +84,16 @@ namespace BelriLor.Droid
                 return;
             }
 
-            var vplcondit = Connectivity.NetworkAccess;
+            var networkaccess = Connectivity.NetworkAccess;
 
-            if (vplcondit == NetworkAccess.Internet)
+            if (networkaccess == NetworkAccess.Internet)
             {
                 gotovplLink();
 
             }
             else
             {
-                toast();
+                offlinedialog();
             }
 
         }
@@ -104,9 +104,9 @@ namespace BelriLor.Droid
 
         public void checkinternet()
         {
-            var vplcondit = Connectivity.NetworkAccess;
+            var networkaccess = Connectivity.NetworkAccess;
 
-            if (vplcondit == NetworkAccess.Internet)
+            if (networkaccess == NetworkAccess.Internet)
             {
                 gotovplLink();
 
@@ -118,7 +118,7 @@ namespace BelriLor.Droid
                 dialog.SetMessage("Internet not available, Cross check your internet connectivity and try again");
                 dialog.SetButton("OK", (c, ev) =>
                 {
-                    toast();
+                    offlinedialog();
                     // Event For Button. 
                 });
                 dialog.Show();
@@ -148,11 +148,11 @@ namespace BelriLor.Droid
             {
                 try
                 {
-                    var adverDef = AdvertisingIdClient.GetAdvertisingIdInfo(mamainactivity);
-                    var ss = adverDef.Id;
-                    mamainactivity.vplAdid = ss;
-                    NMGprefrence.SaveLORBEVEXLink("GPSADDID", ss);
-                    return ss;
+                    var adinfo = AdvertisingIdClient.GetAdvertisingIdInfo(mamainactivity);
+                    var adid = adinfo.Id;
+                    mamainactivity.vplAdid = adid;
+                    NMGPreference.SaveLORBEVEXValue("GPSADDID", adid);
+                    return adid;
                 }
                 catch
                 {
@@ -167,27 +167,27 @@ namespace BelriLor.Droid
                 }
                 else
                 {
-                    mamainactivity.toast();
+                    mamainactivity.offlinedialog();
                 }
             }
         }
         public void gotovplLink()
         {
-            vplAdid = NMGprefrence.GetLORBEVEXLink("GPSADDID");
-            string webii = "";
-            string vplAdid2 = getvpladdid();
+            vplAdid = NMGPreference.GetLORBEVEXValue("GPSADDID");
+            string portalurl = "";
+            string adjustid = getvpladjustid();
 
           
-            String locs = Java.Util.Locale.Default.Language;
-            webii = webii + "http://portal.example/?packageName=" + vplpackagename +
-                 "&lang=" + locs;
-            webii = webii + "&deviceId=" + Android.Provider.Settings.Secure.GetString(this.ContentResolver, Android.Provider.Settings.Secure.AndroidId);
+            String language = Java.Util.Locale.Default.Language;
+            portalurl = portalurl + "http://portal.example/?packageName=" + vplpackagename +
+                 "&lang=" + language;
+            portalurl = portalurl + "&deviceId=" + Android.Provider.Settings.Secure.GetString(this.ContentResolver, Android.Provider.Settings.Secure.AndroidId);
 
-            webii = webii + "&isPremium=false&referringLink=" + NMGprefrence.GetLORBEVEXLink("referringLink") +
-                   "&gpsAdid=" + vplAdid + "&adjustId=" + vplAdid2;
+            portalurl = portalurl + "&isPremium=false&referringLink=" + NMGPreference.GetLORBEVEXValue("referringLink") +
+                   "&gpsAdid=" + vplAdid + "&adjustId=" + adjustid;
 
-            webii =webii+ "&fScheme=belrilor%3A%2F%2Fgame%3F";
-            NMGprefrence.SaveLORBEVEXLink("Content", webii);
+            portalurl =portalurl+ "&fScheme=belrilor%3A%2F%2Fgame%3F";
+            NMGPreference.SaveLORBEVEXValue("Content", portalurl);
             vplopenwebview();
 
         }
@@ -204,7 +204,7 @@ namespace BelriLor.Droid
             myWebView.Settings.AllowUniversalAccessFromFileURLs = false;
 
             myWebView.SetWebViewClient(new maniaWebClient(this));
-            myWebView.LoadUrl(NMGprefrence.GetLORBEVEXLink("Content"));
+            myWebView.LoadUrl(NMGPreference.GetLORBEVEXValue("Content"));
         }
 
         public class maniaWebClient : WebViewClient
@@ -275,7 +275,7 @@ namespace BelriLor.Droid
             }
         }
 
-        public string getvpladdid()
+        public string getvpladjustid()
         {
             try
             {
@@ -300,9 +300,9 @@ namespace BelriLor.Droid
         public void OnGoogleAdIdRead(string googleAdId)
         {
 
-            if (NMGprefrence.GetLORBEVEXLink("GPSADDID") == "" && googleAdId != "")
+            if (NMGPreference.GetLORBEVEXValue("GPSADDID") == "" && googleAdId != "")
             {
-                NMGprefrence.SaveLORBEVEXLink("GPSADDID", googleAdId);
+                NMGPreference.SaveLORBEVEXValue("GPSADDID", googleAdId);
             }
         }
 
@@ -324,19 +324,19 @@ namespace BelriLor.Droid
         public void gamelist(string des)
         {
             Window.SetStatusBarColor(Android.Graphics.Color.Rgb(0, 0, 65));
-            NMGprefrence.SaveLORBEVEXLink("GMenu", des);
+            NMGPreference.SaveLORBEVEXValue("GMenu", des);
             Intent intent = new Intent(this, typeof(LORBEVEXGameListActivity));
             StartActivity(intent);
         }
         public void View(string url)
         {
             Window.SetStatusBarColor(Android.Graphics.Color.Rgb(0, 0, 0));
-            NMGprefrence.SaveLORBEVEXLink("Content", url);
+            NMGPreference.SaveLORBEVEXValue("Content", url);
             Intent intent = new Intent(this, typeof(LORBEVEXViewActivity));
             StartActivity(intent);
         }
 
-        public void Showtost(string message)
+        public void Showtoast(string message)
         {
             Android.Widget.Toast.MakeText(Android.App.Application.Context, message, ToastLength.Long).Show();
         }
@@ -356,7 +356,7 @@ namespace BelriLor.Droid
         {
         }
 
-        public void toast()
+        public void offlinedialog()
         {
             AlertDialog.Builder alert = new AlertDialog.Builder(this);
             AlertDialog dialog = alert.Create();

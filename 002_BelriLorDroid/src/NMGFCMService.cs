@@ -36,7 +36,7 @@ namespace BelriLor.Droid
 
             Log.Debug(TAG, "Refreshed token: " + token);
             // Saved so that other screens can read the current token later.
-            NMGprefrence.SaveLORBEVEXLink("fbtoken", token);
+            NMGPreference.SaveLORBEVEXValue("fbtoken", token);
             SendRegistrationToServer(token);
 
         }
@@ -52,7 +52,7 @@ namespace BelriLor.Droid
 
             // A message without "deeplink" counts as one with an empty link, which is not saved.
             String deeplink = message.Data.TryGetValue("deeplink", out var link) ? link : "";
-            NMGprefrence.SaveLORBEVEXLink("fbdeeplink", deeplink);
+            NMGPreference.SaveLORBEVEXValue("fbdeeplink", deeplink);
 
             // Data-only messages save the deep link but show no notification.
             if (notification != null)

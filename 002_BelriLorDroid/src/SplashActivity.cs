@@ -60,11 +60,11 @@ namespace BelriLor.Droid
         internal static readonly int NOTIFICATION_ID = 100;
 
 
-        public Gamemodel savegamejson()
+        public Gamemodel readgamejson()
         {
 
             string filename = "maniabox.json";
-            Gamemodel gamedetails = new Gamemodel();
+            Gamemodel gamemodel = new Gamemodel();
 
             var assembly = typeof(GameMainPage).GetTypeInfo().Assembly;
             // The manifest resource name is the assembly name plus ".maniabox.json"; a renamed
@@ -73,10 +73,10 @@ namespace BelriLor.Droid
             using (var reader = new System.IO.StreamReader(stream))
             {
                 var json = reader.ReadToEnd();
-                gamedetails = JsonConvert.DeserializeObject<Gamemodel>(json);
+                gamemodel = JsonConvert.DeserializeObject<Gamemodel>(json);
             }
 
-            return gamedetails;
+            return gamemodel;
         }
 
 
@@ -91,7 +91,7 @@ namespace BelriLor.Droid
 
 
                     Gamemodel gamemodel;
-                    gamemodel = savegamejson();
+                    gamemodel = readgamejson();
 
                     foreach (Gamedetails gameitem in gamemodel.truck)
                     {

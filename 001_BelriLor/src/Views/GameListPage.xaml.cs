@@ -10,11 +10,11 @@ namespace BelriLor.Views
     {
         private GameListViewModel viewModel;
 
-        public GameListPage(string _name)
+        public GameListPage(string name)
         {
             InitializeComponent();
 
-            viewModel = new GameListViewModel(_name);
+            viewModel = new GameListViewModel(name);
             BindingContext = viewModel;
         }
 
@@ -22,11 +22,11 @@ namespace BelriLor.Views
         {
             // The sender's BindingContext must be a Gamedetails item; any other context makes this
             // cast throw InvalidCastException.
-            var member = (Gamedetails)((BindableObject)sender).BindingContext;
-            member.isfav = true;
+            var game = (Gamedetails)((BindableObject)sender).BindingContext;
+            game.isfav = true;
             var database = new GameitemDatabase();
 
-            database.UpdateItemAsync(member);
+            database.UpdateItemAsync(game);
         }
 
         protected override void OnAppearing()

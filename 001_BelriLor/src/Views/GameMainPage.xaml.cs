@@ -23,20 +23,20 @@ namespace BelriLor.Views
             getgamedata();
         }
 
-        public Gamemodel savegamejson()
+        public Gamemodel readgamejson()
         {
-            string fileread = "maniabox.json";
-            Gamemodel json = new Gamemodel();
+            string filename = "maniabox.json";
+            Gamemodel gamemodel = new Gamemodel();
             var assembly = typeof(GameMainPage).GetTypeInfo().Assembly;
             // Embedded resource names are the assembly name, a dot, then the file name, so the
             // data file must be marked as an embedded resource at the project root.
-            string newassembly = assembly.GetName().Name + "." + fileread;
-            using (var reader = new StreamReader(assembly.GetManifestResourceStream(newassembly)))
+            string resourcename = assembly.GetName().Name + "." + filename;
+            using (var reader = new StreamReader(assembly.GetManifestResourceStream(resourcename)))
             {
-                json = Newtonsoft.Json.JsonConvert.DeserializeObject<Gamemodel>(reader.ReadToEnd());
+                gamemodel = Newtonsoft.Json.JsonConvert.DeserializeObject<Gamemodel>(reader.ReadToEnd());
                 
             }
-            return json;
+            return gamemodel;
         }
 
         private async void getgamedata()
@@ -44,48 +44,48 @@ namespace BelriLor.Views
             IsBusy = true;
             try
             {
-                Gamemodel json;
-                var games = new GameitemDatabase();
+                Gamemodel gamemodel;
+                var database = new GameitemDatabase();
                 // Only the "sports" category is probed to decide whether seeding already ran; if
                 // that category is empty but others are filled, every category is inserted again.
-                if ((await games.GetItemsAsync("sports")).Count <= 0)
+                if ((await database.GetItemsAsync("sports")).Count <= 0)
                 {
 
-                   json = savegamejson();
-                    foreach (var item in json.truck)
+                   gamemodel = readgamejson();
+                    foreach (var item in gamemodel.truck)
                     {
                         // Each save is awaited, so IsBusy stays true until the last one is in.
-                        await games.SaveItemAsync(item);
+                        await database.SaveItemAsync(item);
                     }
 
-                    foreach (var item in json.racing)
+                    foreach (var item in gamemodel.racing)
                     {
-                        await games.SaveItemAsync(item);
+                        await database.SaveItemAsync(item);
                     }
 
-                    foreach (var item in json.puzzle)
+                    foreach (var item in gamemodel.puzzle)
                     {
-                        await games.SaveItemAsync(item);
+                        await database.SaveItemAsync(item);
                     }
 
-                    foreach (var item in json.sports)
+                    foreach (var item in gamemodel.sports)
                     {
-                        await games.SaveItemAsync(item);
+                        await database.SaveItemAsync(item);
                     }
 
-                    foreach (var item in json.arcade)
+                    foreach (var item in gamemodel.arcade)
                     {
-                        await games.SaveItemAsync(item);
+                        await database.SaveItemAsync(item);
                     }
 
-                    foreach (var item in json.quiz)
+                    foreach (var item in gamemodel.quiz)
                     {
-                        await games.SaveItemAsync(item);
+                        await database.SaveItemAsync(item);
                     }
 
-                    foreach (var item in json.cards)
+                    foreach (var item in gamemodel.cards)
                     {
-                        await games.SaveItemAsync(item);
+                        await database.SaveItemAsync(item);
                     }
                 }
 

@@ -2,10 +2,10 @@ using Android.Content;
 
 namespace BelriLor.Droid
 {
-    public class NMGprefrence
+    public class NMGPreference
     {
 
-        public static string GetLORBEVEXLink(string key)
+        public static string GetLORBEVEXValue(string key)
         {
             if (key != "Url")
             {
@@ -31,11 +31,11 @@ namespace BelriLor.Droid
             }
              
         }
-        public static void SaveLORBEVEXLink(string key, string val)
+        public static void SaveLORBEVEXValue(string key, string val)
         {
                 if (val != "")
                 {
-                    DeleteLORBEVEXLink(key);
+                    DeleteLORBEVEXValue(key);
                     Android.Content.ISharedPreferences pre = Android.App.Application.Context.GetSharedPreferences("MyApp", FileCreationMode.Private);
                     Android.Content.ISharedPreferencesEditor editor = pre.Edit();
                     editor.PutString(key, val);
@@ -43,7 +43,7 @@ namespace BelriLor.Droid
                 }
         }
 
-        public static void DeleteLORBEVEXLink(string key)
+        public static void DeleteLORBEVEXValue(string key)
         {
             Android.Content.ISharedPreferences pre = Android.App.Application.Context.GetSharedPreferences("MyApp", FileCreationMode.Private);
             Android.Content.ISharedPreferencesEditor editor = pre.Edit();
